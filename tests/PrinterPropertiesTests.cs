@@ -9,7 +9,7 @@ namespace CreatePrinters.Tests
     {
         private const string Printers = "Office Laser\tLPT1:\t48\t15000\t45000\nLabel Printer\tUSB001\t0\t1000\t2000\n";
 
-        private static (int ExitCode, string PrintersFile) Run(params string[] args)
+        private static (int ExitCode, string Printers) Run(params string[] args)
         {
             string printersFile = Path.GetTempFileName();
             File.WriteAllText(printersFile, Printers);
