@@ -35,11 +35,11 @@ namespace CreatePrinters
                         PrinterDefaults.DesiredAccess = 0xF000C;
                         // The return value is not checked. A failed open leaves hPrinter unusable,
                         // and the GetPrinter calls that follow then fail too.
-                        int intvalue = OpenPrinter(PrinterName, out hPrinter, ref PrinterDefaults);
+                        OpenPrinter(PrinterName, out hPrinter, ref PrinterDefaults);
                         uint needed = 0;
                         // The first call passes no buffer only to learn the byte count the level-5
                         // data requires in needed. It returns false by design.
-                        bool vvv1 = GetPrinter(hPrinter, 5, IntPtr.Zero, 0, ref needed);
+                        GetPrinter(hPrinter, 5, IntPtr.Zero, 0, ref needed);
                         if (needed == 0)
                         {
                         }
@@ -68,7 +68,7 @@ namespace CreatePrinters
                                 Marshal.StructureToPtr(retval, new2Buffer, false);
                                 // Command 0 tells SetPrinter to apply the supplied structure
                                 // rather than perform a pause, resume or purge.
-                                bool bb = SetPrinter(hPrinter, (uint)5, new2Buffer, 0);
+                                SetPrinter(hPrinter, 5, new2Buffer, 0);
                                 Marshal.FreeHGlobal(new2Buffer);
 
                             }
@@ -76,7 +76,7 @@ namespace CreatePrinters
                         }
                         // The handle is closed on every path past OpenPrinter except when an
                         // exception is thrown.
-                        uint returnCode = (uint)ClosePrinter(hPrinter);
+                        ClosePrinter(hPrinter);
                     }
                     catch (Exception ) { }
                 }
@@ -93,9 +93,9 @@ namespace CreatePrinters
                     PrinterDefaults.pDatatype = 0;
                     PrinterDefaults.pDevMode = 0;
                     PrinterDefaults.DesiredAccess = 0xF000C;
-                    int intvalue = OpenPrinter(PrinterName, out hPrinter, ref PrinterDefaults);
+                    OpenPrinter(PrinterName, out hPrinter, ref PrinterDefaults);
                     uint needed = 0;
-                    bool vvv1 = GetPrinter(hPrinter, 5, IntPtr.Zero, 0, ref needed);
+                    GetPrinter(hPrinter, 5, IntPtr.Zero, 0, ref needed);
                     if (needed == 0)
                     {
                     }
@@ -117,13 +117,13 @@ namespace CreatePrinters
                             retval.Attributes = pp;
                             IntPtr new2Buffer = Marshal.AllocHGlobal((int)needed);
                             Marshal.StructureToPtr(retval, new2Buffer, false);
-                            bool bb = SetPrinter(hPrinter, (uint)5, new2Buffer, 0);
+                            SetPrinter(hPrinter, 5, new2Buffer, 0);
                             Marshal.FreeHGlobal(new2Buffer);
 
                         }
                         Marshal.FreeHGlobal(buffer);
                     }
-                    uint returnCode = (uint)ClosePrinter(hPrinter);
+                    ClosePrinter(hPrinter);
                 }
                 catch (Exception ) { }
             }
