@@ -48,28 +48,28 @@ namespace CreatePrinters
                             // The buffer is sized from needed because level-5 data carries its
                             // strings after the fixed structure in the same block.
                             IntPtr buffer = Marshal.AllocHGlobal((int)needed);
-                            bool vvv = GetPrinter(hPrinter, 5, buffer, needed, ref needed);
-                            if (!vvv)
+                            bool gotPrinter = GetPrinter(hPrinter, 5, buffer, needed, ref needed);
+                            if (!gotPrinter)
                             {
                             }
                             else
                             {
-                                PRINTER_INFO_5 retval = new PRINTER_INFO_5();
+                                PRINTER_INFO_5 printerInfo = new PRINTER_INFO_5();
                                 // The copied structure's string pointers still point into buffer.
                                 // That is why buffer is freed only after SetPrinter has run.
-                                retval = (PRINTER_INFO_5)Marshal.PtrToStructure(buffer, typeof(PRINTER_INFO_5));
-                                PRINTER_ATTRIBUTES pp = retval.Attributes;
+                                printerInfo = (PRINTER_INFO_5)Marshal.PtrToStructure(buffer, typeof(PRINTER_INFO_5));
+                                PRINTER_ATTRIBUTES attributes = printerInfo.Attributes;
                                 // OR keeps every attribute already set and only adds this flag.
                                 // Running the method again leaves the printer unchanged.
-                                pp = pp | PRINTER_ATTRIBUTES.PRINTER_ATTRIBUTE_DO_COMPLETE_FIRST;
+                                attributes = attributes | PRINTER_ATTRIBUTES.PRINTER_ATTRIBUTE_DO_COMPLETE_FIRST;
 
-                                retval.Attributes = pp;
-                                IntPtr new2Buffer = Marshal.AllocHGlobal((int)needed);
-                                Marshal.StructureToPtr(retval, new2Buffer, false);
+                                printerInfo.Attributes = attributes;
+                                IntPtr newBuffer = Marshal.AllocHGlobal((int)needed);
+                                Marshal.StructureToPtr(printerInfo, newBuffer, false);
                                 // Command 0 tells SetPrinter to apply the supplied structure
                                 // rather than perform a pause, resume or purge.
-                                SetPrinter(hPrinter, 5, new2Buffer, 0);
-                                Marshal.FreeHGlobal(new2Buffer);
+                                SetPrinter(hPrinter, 5, newBuffer, 0);
+                                Marshal.FreeHGlobal(newBuffer);
 
                             }
                             Marshal.FreeHGlobal(buffer);
@@ -102,23 +102,23 @@ namespace CreatePrinters
                     else
                     {
                         IntPtr buffer = Marshal.AllocHGlobal((int)needed);
-                        bool vvv = GetPrinter(hPrinter, 5, buffer, needed, ref needed);
-                        if (!vvv)
+                        bool gotPrinter = GetPrinter(hPrinter, 5, buffer, needed, ref needed);
+                        if (!gotPrinter)
                         {
                         }
                         else
                         {
-                            PRINTER_INFO_5 retval = new PRINTER_INFO_5();
+                            PRINTER_INFO_5 printerInfo = new PRINTER_INFO_5();
                             // String pointers copied here reference buffer, so buffer must outlive
                             // the SetPrinter call below.
-                            retval = (PRINTER_INFO_5)Marshal.PtrToStructure(buffer, typeof(PRINTER_INFO_5));
-                            PRINTER_ATTRIBUTES pp = retval.Attributes;
-                                pp = pp | PRINTER_ATTRIBUTES.PRINTER_ATTRIBUTE_DO_COMPLETE_FIRST;
-                            retval.Attributes = pp;
-                            IntPtr new2Buffer = Marshal.AllocHGlobal((int)needed);
-                            Marshal.StructureToPtr(retval, new2Buffer, false);
-                            SetPrinter(hPrinter, 5, new2Buffer, 0);
-                            Marshal.FreeHGlobal(new2Buffer);
+                            printerInfo = (PRINTER_INFO_5)Marshal.PtrToStructure(buffer, typeof(PRINTER_INFO_5));
+                            PRINTER_ATTRIBUTES attributes = printerInfo.Attributes;
+                                attributes = attributes | PRINTER_ATTRIBUTES.PRINTER_ATTRIBUTE_DO_COMPLETE_FIRST;
+                            printerInfo.Attributes = attributes;
+                            IntPtr newBuffer = Marshal.AllocHGlobal((int)needed);
+                            Marshal.StructureToPtr(printerInfo, newBuffer, false);
+                            SetPrinter(hPrinter, 5, newBuffer, 0);
+                            Marshal.FreeHGlobal(newBuffer);
 
                         }
                         Marshal.FreeHGlobal(buffer);
